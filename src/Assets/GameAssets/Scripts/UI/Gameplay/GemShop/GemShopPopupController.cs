@@ -1,0 +1,6 @@
+namespace Gameplay.GemShop
+{
+    public class GemShopPopupController : BasePopup
+    {
+    }
+}

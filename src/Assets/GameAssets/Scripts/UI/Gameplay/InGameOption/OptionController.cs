@@ -1,0 +1,7 @@
+namespace Gameplay
+{
+    public class OptionController : BasePopup
+    {
+        public ButtonPauseController pauseButton;
+    }
+}

@@ -1,0 +1,6 @@
+namespace Gameplay
+{
+    public class QuitPopupController : BasePopup
+    {
+    }
+}

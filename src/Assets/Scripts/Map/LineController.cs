@@ -1,0 +1,10 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace Gameplay.Map
+{
+	public class LineController : MonoBehaviour
+	{
+		public List<GameObject> listNode = new List<GameObject>();
+	}
+}

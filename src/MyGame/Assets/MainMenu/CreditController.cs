@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace MainMenu
+{
+    public class CreditController : BasePopup
+    {
+
+    }
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+namespace MainMenu {
+public class QuitPopupController : BasePopup
+{
+}
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace WorldMap
+{
+	public class EncyclopediaController : BasePopup
+	{
+	}
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace WorldMap
+{
+	public class PackageController : BasePopup
+{
+	public void Close()
+	{
+	}
+}
+}

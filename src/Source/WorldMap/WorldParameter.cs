@@ -1,0 +1,4 @@
+namespace WorldMap {
+    public enum ButtonItemState { Lock ,Unlock, Done};
+    public enum UpgradeType {damage, stun};
+}
