@@ -1,4 +1,5 @@
 using UnityEngine;
+using Gameplay.Map;
 
 public class MainTowerPoint : TowerPointController {
 

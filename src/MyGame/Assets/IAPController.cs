@@ -220,66 +220,66 @@ public class IAPController : MonoBehaviour, IStoreListener
         {
             Debug.Log(string.Format("ProcessPurchase: PASS. Product: '{0}'", args.purchasedProduct.definition.id));
             Singleton<UserData>.Instance.IsNoAds = true;
-            ApplicationEvent.IAPProcess.NoAdsSuccess();
+            ApplicationEvent.IAPProcess.NoAdsSuccess.Invoke();
         }
         else if (String.Equals(args.purchasedProduct.definition.id, kProductIDNonConsumableTower2, StringComparison.Ordinal))
         {
             Debug.Log(string.Format("ProcessPurchase: PASS. Product: '{0}'", args.purchasedProduct.definition.id));
             Singleton<UserData>.Instance.pTowerData[2] = true;
             Singleton<UserData>.Instance.IsNoAds = true;
-            ApplicationEvent.IAPProcess.NoAdsSuccess();
-            ApplicationEvent.IAPProcess.Success();
+            ApplicationEvent.IAPProcess.NoAdsSuccess.Invoke();
+            ApplicationEvent.IAPProcess.Success.Invoke();
         }
         else if (String.Equals(args.purchasedProduct.definition.id, kProductIDNonConsumableTower3, StringComparison.Ordinal))
         {
             Debug.Log(string.Format("ProcessPurchase: PASS. Product: '{0}'", args.purchasedProduct.definition.id));
             Singleton<UserData>.Instance.pTowerData[4] = true;
             Singleton<UserData>.Instance.IsNoAds = true;
-            ApplicationEvent.IAPProcess.NoAdsSuccess();
-            ApplicationEvent.IAPProcess.Success();
+            ApplicationEvent.IAPProcess.NoAdsSuccess.Invoke();
+            ApplicationEvent.IAPProcess.Success.Invoke();
         }
         else if (String.Equals(args.purchasedProduct.definition.id, kProductIDNonConsumableTower4, StringComparison.Ordinal))
         {
             Debug.Log(string.Format("ProcessPurchase: PASS. Product: '{0}'", args.purchasedProduct.definition.id));
             Singleton<UserData>.Instance.pTowerData[6] = true;
             Singleton<UserData>.Instance.IsNoAds = true;
-            ApplicationEvent.IAPProcess.NoAdsSuccess();
-            ApplicationEvent.IAPProcess.Success();
+            ApplicationEvent.IAPProcess.NoAdsSuccess.Invoke();
+            ApplicationEvent.IAPProcess.Success.Invoke();
         }
         else if (String.Equals(args.purchasedProduct.definition.id, kProductIDConsumableGem1000, StringComparison.Ordinal))
         {
             Debug.Log(string.Format("ProcessPurchase: PASS. Product: '{0}'", args.purchasedProduct.definition.id));
             Singleton<UserData>.Instance.Gem += 1000;
             Singleton<UserData>.Instance.IsNoAds = true;
-            ApplicationEvent.IAPProcess.NoAdsSuccess();
+            ApplicationEvent.IAPProcess.NoAdsSuccess.Invoke();
         }
         else if (String.Equals(args.purchasedProduct.definition.id, kProductIDConsumableGem2500, StringComparison.Ordinal))
         {
             Debug.Log(string.Format("ProcessPurchase: PASS. Product: '{0}'", args.purchasedProduct.definition.id));
             Singleton<UserData>.Instance.Gem += 2500;
             Singleton<UserData>.Instance.IsNoAds = true;
-            ApplicationEvent.IAPProcess.NoAdsSuccess();
+            ApplicationEvent.IAPProcess.NoAdsSuccess.Invoke();
         }
         else if (String.Equals(args.purchasedProduct.definition.id, kProductIDConsumableGem3500, StringComparison.Ordinal))
         {
             Debug.Log(string.Format("ProcessPurchase: PASS. Product: '{0}'", args.purchasedProduct.definition.id));
             Singleton<UserData>.Instance.Gem += 3500;
             Singleton<UserData>.Instance.IsNoAds = true;
-            ApplicationEvent.IAPProcess.NoAdsSuccess();
+            ApplicationEvent.IAPProcess.NoAdsSuccess.Invoke();
         }
         else if (String.Equals(args.purchasedProduct.definition.id, kProductIDConsumableGem8000, StringComparison.Ordinal))
         {
             Debug.Log(string.Format("ProcessPurchase: PASS. Product: '{0}'", args.purchasedProduct.definition.id));
             Singleton<UserData>.Instance.Gem += 8000;
             Singleton<UserData>.Instance.IsNoAds = true;
-            ApplicationEvent.IAPProcess.NoAdsSuccess();
+            ApplicationEvent.IAPProcess.NoAdsSuccess.Invoke();
         }
         else if (String.Equals(args.purchasedProduct.definition.id, kProductIDConsumableGem20000, StringComparison.Ordinal))
         {
             Debug.Log(string.Format("ProcessPurchase: PASS. Product: '{0}'", args.purchasedProduct.definition.id));
             Singleton<UserData>.Instance.Gem += 20000;
             Singleton<UserData>.Instance.IsNoAds = true;
-            ApplicationEvent.IAPProcess.NoAdsSuccess();
+            ApplicationEvent.IAPProcess.NoAdsSuccess.Invoke();
         }
 
         else if (String.Equals(args.purchasedProduct.definition.id, kProductIDConsumablePackageTower7, StringComparison.Ordinal))
@@ -289,7 +289,7 @@ public class IAPController : MonoBehaviour, IStoreListener
             Singleton<UserData>.Instance.pTowerData[4] = true;
             Singleton<UserData>.Instance.pTowerData[6] = true;
             Singleton<UserData>.Instance.IsNoAds = true;
-            ApplicationEvent.IAPProcess.NoAdsSuccess();
+            ApplicationEvent.IAPProcess.NoAdsSuccess.Invoke();
         }
         else if (String.Equals(args.purchasedProduct.definition.id, kProductIDConsumablePackageTower4, StringComparison.Ordinal))
         {
@@ -299,7 +299,7 @@ public class IAPController : MonoBehaviour, IStoreListener
             Singleton<UserData>.Instance.UserItemData.quantityOfItem[0] += 10;
             Singleton<UserData>.Instance.UserItemData.quantityOfItem[1] += 10;
             Singleton<UserData>.Instance.IsNoAds = true;
-            ApplicationEvent.IAPProcess.NoAdsSuccess();
+            ApplicationEvent.IAPProcess.NoAdsSuccess.Invoke();
         }
         else if (String.Equals(args.purchasedProduct.definition.id, kProductIDConsumablePackageTower8, StringComparison.Ordinal))
         {
@@ -309,7 +309,7 @@ public class IAPController : MonoBehaviour, IStoreListener
             Singleton<UserData>.Instance.UserItemData.quantityOfItem[0] += 20;
             Singleton<UserData>.Instance.UserItemData.quantityOfItem[1] += 20;
             Singleton<UserData>.Instance.IsNoAds = true;
-            ApplicationEvent.IAPProcess.NoAdsSuccess();
+            ApplicationEvent.IAPProcess.NoAdsSuccess.Invoke();
         }
         else if (String.Equals(args.purchasedProduct.definition.id, kProductIDConsumablePackageTower12, StringComparison.Ordinal))
         {
@@ -319,7 +319,7 @@ public class IAPController : MonoBehaviour, IStoreListener
             Singleton<UserData>.Instance.UserItemData.quantityOfItem[0] += 50;
             Singleton<UserData>.Instance.UserItemData.quantityOfItem[1] += 50;
             Singleton<UserData>.Instance.IsNoAds = true;
-            ApplicationEvent.IAPProcess.NoAdsSuccess();
+            ApplicationEvent.IAPProcess.NoAdsSuccess.Invoke();
         }
         else if (String.Equals(args.purchasedProduct.definition.id, kProductIDConsumablePackageTower16, StringComparison.Ordinal))
         {
@@ -331,7 +331,7 @@ public class IAPController : MonoBehaviour, IStoreListener
             Singleton<UserData>.Instance.UserItemData.quantityOfItem[1] += 100;
             Singleton<UserData>.Instance.IsX2Gem = true;
             Singleton<UserData>.Instance.IsNoAds = true;
-            ApplicationEvent.IAPProcess.NoAdsSuccess();
+            ApplicationEvent.IAPProcess.NoAdsSuccess.Invoke();
         }
         else if (String.Equals(args.purchasedProduct.definition.id, kProductIDConsumablePackageTower25, StringComparison.Ordinal))
         {
@@ -342,7 +342,7 @@ public class IAPController : MonoBehaviour, IStoreListener
             Singleton<UserData>.Instance.Gem += 20000;
             Singleton<UserData>.Instance.IsX2Gem = true;
             Singleton<UserData>.Instance.IsNoAds = true;
-            ApplicationEvent.IAPProcess.NoAdsSuccess();
+            ApplicationEvent.IAPProcess.NoAdsSuccess.Invoke();
         }
 
         else

@@ -19,7 +19,7 @@ public class ReadUpgrade : MonoBehaviour
 		}
 	}
 
-	void HandleUpgrade(Parameter.Upgrade upgrade)
+	public static void HandleUpgrade(Parameter.Upgrade upgrade)
 	{
 		if(upgrade.id > 3)
 			return;

@@ -1,4 +1,5 @@
 using UnityEngine;
+using Unit.Bullet;
 
 public class AlchemyTower : MainTower
 {

@@ -1,4 +1,5 @@
 using UnityEngine;
+using Unit.Bullet;
 using Unit.Enemy;
 using System.Collections.Generic;
 

@@ -1,4 +1,5 @@
 using UnityEngine;
+using Unit.Bullet;
 using Unit.Enemy;
 
 public class RaTower : MainTower

@@ -1,10 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using DG.Tweening;
-using DG.Tweening.Plugins.Options;
 using MovementEffects;
-using Unit.Character;
-using Unit.Effect;
 using Unit.Enemy;
 using Unit.Tower;
 using UnityEngine;

@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using DG.Tweening;
-using Unit.Character;
-using Unit.Effect;
 using Unit.Enemy;
 using Unit.Explosion;
 using Unit.Tower;

@@ -1,5 +1,4 @@
 using DG.Tweening;
-using Unit.Effect;
 using Unit.Enemy;
 using Unit.Explosion;
 using Unit.Tower;

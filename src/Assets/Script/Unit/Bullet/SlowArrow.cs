@@ -1,4 +1,3 @@
-using Unit.Effect;
 using Unit.Tower;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,5 +1,4 @@
 using DG.Tweening;
-using Unit.Effect;
 using Unit.Tower;
 using UnityEngine;
 
@@ -41,7 +40,7 @@ namespace Unit.Bullet
                 }
 
                 Invoke("AllowCollide", 0.25f);
-                ApplicationEvent.BulletSound.Stun();
+                ApplicationEvent.BulletSound.Stun.Invoke();
             }
             else
             {

@@ -38,7 +38,7 @@ public class Arrow : BaseBullet
             transform.DOPath(wayPoint, ant, PathType.CatmullRom, PathMode.TopDown2D, 10, Color.white).SetEase(Ease.Linear).SetLookAt(0f).OnWaypointChange(AllowCollide);
             Invoke("OnFinishMoving", ant);
 
-            ApplicationEvent.BulletSound.Arrow();
+            ApplicationEvent.BulletSound.Arrow.Invoke();
         }
         else
         {

@@ -1,0 +1,6 @@
+namespace Unit.Shared
+{
+	public class UnitInfomationController : BasePopup
+	{
+	}
+}

@@ -1,0 +1,7 @@
+namespace Parameter
+{
+	public struct Enemy
+	{
+		public int id;
+	}
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class BaseButton : MonoBehaviour
+{
+	public virtual void OnClick()
+	{
+	}
+}

@@ -1,0 +1,4 @@
+public class ChangeGoldMessage : BaseMessage
+{
+	public int gold;
+}
