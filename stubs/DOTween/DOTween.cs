@@ -162,6 +162,8 @@ namespace DG.Tweening
 				for (int i = 0; i < all.Count - 1; i++)
 				{
 					Vector3 p0 = all[Math.Max(0, i - 1)], p1 = all[i], p2 = all[i + 1], p3 = all[Math.Min(all.Count - 1, i + 2)];
+					if ((p2 - p1).sqrMagnitude == 0f)
+						continue;
 					for (int s = 1; s <= steps; s++)
 					{
 						float u = (float)s / steps;
@@ -170,6 +172,12 @@ namespace DG.Tweening
 						pts.Add(q);
 						owner.Add(s == steps ? i + 1 : i);
 					}
+				}
+				if (pts.Count == 1)
+				{
+					pts.Add(all[0]);
+					lengths.Add(0f);
+					owner.Add(all.Count - 1);
 				}
 				if (t.speedBased)
 					t.duration = duration > 0f ? lengths[lengths.Count - 1] / duration : 0f;

@@ -13,7 +13,6 @@ namespace UnityEngine
 		public static float deltaTime { get; private set; }
 		public static float unscaledTime { get { return (float)unscaledNow; } }
 		public static float unscaledDeltaTime { get; private set; }
-		public static float realtimeSinceStartup { get { return (float)unscaledNow; } }
 
 		internal static void Reset()
 		{

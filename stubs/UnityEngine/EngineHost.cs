@@ -149,18 +149,22 @@ namespace UnityEngine
 			while (Time.unscaledTime < end - 1e-4f && !QuitRequested);
 		}
 
-		// One frame: time, input, Start, OnMouseDown, Update, Invoke timers, LateUpdate, triggers, animation
+		// One frame: time, input, Start (also for what those Starts create), OnMouseDown, Update, Invoke timers, LateUpdate, triggers, animation
 		// events, the frame's destructions, then a scene load asked for during it.
 		public static void Step()
 		{
 			Time.Advance();
 			Input.NextFrame();
-			foreach (Component c in components.ToArray())
-				if (!c.started && c.awoken && Running(c))
-				{
-					c.started = true;
-					Call(c, "Start");
-				}
+			for (bool any = true; any;)
+			{
+				any = false;
+				foreach (Component c in components.ToArray())
+					if (!c.started && c.awoken && Running(c))
+					{
+						c.started = any = true;
+						Call(c, "Start");
+					}
+			}
 			if (Input.tap == 2)
 				MouseDown();
 			Each("Update");
@@ -308,7 +312,7 @@ namespace UnityEngine
 
 		// Calls the method if the component has one, passing arg when it takes a parameter. An exception is
 		// reported and the frame goes on, as in Unity.
-		internal static bool Call(Component c, string name, object arg = null, bool message = false)
+		internal static bool Call(Component c, string name, object arg = null)
 		{
 			MethodInfo m = Find(c.GetType(), name);
 			if (m == null)
@@ -317,9 +321,9 @@ namespace UnityEngine
 			{
 				m.Invoke(c, m.GetParameters().Length == 0 ? null : new[] { arg });
 			}
-			catch (TargetInvocationException e)
+			catch (Exception e) when (e is TargetInvocationException || e is ArgumentException)
 			{
-				Console.Error.WriteLine("Exception in " + c.GetType().Name + "." + name + ": " + e.InnerException);
+				Console.Error.WriteLine("Exception in " + c.GetType().Name + "." + name + ": " + (e.InnerException ?? e));
 			}
 			return true;
 		}
@@ -461,7 +465,7 @@ namespace UnityEngine
 		// Clones the whole hierarchy: same types (field initialisers run), serialised fields copied (every field
 		// of the engine's own components), lists and arrays copied, references into the hierarchy pointed at the
 		// clones. The clone's Awake/OnEnable run once it is complete (unless inside a scene or asset build).
-		internal static Object Clone(Object original, Transform parent, bool place, Vector3 position, Quaternion rotation)
+		internal static Object Clone(Object original)
 		{
 			if (original == null)
 				throw new ArgumentException("The Object you want to instantiate is null.");
@@ -483,13 +487,6 @@ namespace UnityEngine
 					root.tr.rotation = source.tr.rotation;
 					root.tr.localScale = source.tr.lossyScale;
 				}
-				if (place)
-				{
-					root.tr.position = position;
-					root.tr.rotation = rotation;
-				}
-				if (parent != null)
-					root.tr.SetParent(parent, place);
 			}
 			finally
 			{
@@ -580,7 +577,7 @@ namespace UnityEngine
 			bool stub = t.Assembly == typeof(Object).Assembly;
 			if (t.IsValueType || t.IsDefined(typeof(SerializableAttribute)) || stub)
 			{
-				object n = t.IsValueType ? v : RuntimeHelpers.GetUninitializedObject(t);
+				object n = t.IsValueType ? v : t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, Type.EmptyTypes) != null ? Activator.CreateInstance(t, true) : RuntimeHelpers.GetUninitializedObject(t);
 				if (!t.IsValueType)
 					map[v] = n;
 				return CopyInto(v, n, map, stub || every && !t.IsDefined(typeof(SerializableAttribute)));

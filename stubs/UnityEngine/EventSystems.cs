@@ -15,6 +15,5 @@ namespace UnityEngine.EventSystems
 	public struct RaycastResult
 	{
 		public GameObject gameObject;
-		public MonoBehaviour module;
 	}
 }

@@ -39,13 +39,7 @@ namespace UnityEngine
 
 		public override string ToString() { return name + " (" + GetType().FullName + ")"; }
 
-		public static Object Instantiate(Object original) { return EngineHost.Clone(original, null, false, default(Vector3), default(Quaternion)); }
-
-		public static T Instantiate<T>(T original) where T : Object { return (T)EngineHost.Clone(original, null, false, default(Vector3), default(Quaternion)); }
-
-		public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)EngineHost.Clone(original, parent, false, default(Vector3), default(Quaternion)); }
-
-		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent = null) where T : Object { return (T)EngineHost.Clone(original, parent, true, position, rotation); }
+		public static Object Instantiate(Object original) { return EngineHost.Clone(original); }
 
 		// Takes effect at the end of the frame (or of the frame in which t seconds of game time have passed).
 		public static void Destroy(Object obj, float t = 0f)
@@ -171,7 +165,7 @@ namespace UnityEngine
 		{
 			foreach (Component c in components.ToArray())
 				if (!c.destroyed)
-					EngineHost.Call(c, methodName, value, true);
+					EngineHost.Call(c, methodName, value);
 		}
 
 		public static GameObject Find(string name)
@@ -204,7 +198,6 @@ namespace UnityEngine
 		public Component GetComponent(Type type) { return go.GetComponent(type); }
 		public T GetComponent<T>() { return go.GetComponent<T>(); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return go.GetComponentsInChildren<T>(includeInactive); }
-		public void SendMessage(string methodName, object value = null) { go.SendMessage(methodName, value); }
 	}
 
 	public class Behaviour : Component

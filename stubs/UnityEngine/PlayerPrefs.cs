@@ -129,11 +129,12 @@ namespace UnityEngine
 			}
 			else
 			{
+				v = v ?? Activator.CreateInstance(t, true);
 				w.WriteStartObject();
 				foreach (FieldInfo f in Fields(t))
 				{
 					w.WritePropertyName(f.Name);
-					WriteValue(w, f.FieldType, v == null ? null : f.GetValue(v));
+					WriteValue(w, f.FieldType, f.GetValue(v));
 				}
 				w.WriteEndObject();
 			}

@@ -54,7 +54,6 @@ namespace UnityEngine.UI
 	public class Graphic : MonoBehaviour
 	{
 		public Color color = Color.white;
-		public bool raycastTarget = true;
 	}
 
 	public class Text : Graphic
@@ -80,14 +79,9 @@ namespace UnityEngine.UI
 	public class Selectable : MonoBehaviour
 	{
 		public bool interactable = true;
-		public Graphic targetGraphic;
 
-		// Unity sets targetGraphic to the object's own Graphic when the component is added.
-		public Image image
-		{
-			get { return (targetGraphic != null ? targetGraphic : GetComponent<Graphic>()) as Image; }
-			set { targetGraphic = value; }
-		}
+		// The target graphic, which Unity sets to the object's own Graphic when the component is added.
+		public Image image { get { return GetComponent<Graphic>() as Image; } }
 	}
 
 	public class Button : Selectable
@@ -108,15 +102,15 @@ namespace UnityEngine.UI
 
 	public class GraphicRaycaster : MonoBehaviour
 	{
-		// Every active, enabled raycast-target Graphic of this canvas under the point, topmost (drawn last) first.
+		// Every active, enabled Graphic of this canvas under the point, topmost (drawn last) first.
 		public void Raycast(PointerEventData eventData, List<RaycastResult> resultAppendList)
 		{
 			Graphic[] all = GetComponentsInChildren<Graphic>();
 			for (int i = all.Length - 1; i >= 0; i--)
 			{
 				Graphic g = all[i];
-				if (g.isActiveAndEnabled && g.raycastTarget && RectTransformUtility.RectangleContainsScreenPoint(g.transform as RectTransform, eventData.position))
-					resultAppendList.Add(new RaycastResult { gameObject = g.gameObject, module = this });
+				if (g.isActiveAndEnabled && RectTransformUtility.RectangleContainsScreenPoint(g.transform as RectTransform, eventData.position))
+					resultAppendList.Add(new RaycastResult { gameObject = g.gameObject });
 			}
 		}
 	}

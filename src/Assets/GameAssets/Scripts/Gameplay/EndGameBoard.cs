@@ -85,7 +85,7 @@ public class EndGameBoard : BasePopup
         if (!playing)
         {
             playing = true;
-            Timing.RunCoroutine(CloseCloud1());
+            Timing.RunCoroutine(CloseCloud1(), Segment.SlowUpdate);
         }
         UISoundManager.Instance.PlaySFXUIClick();
     }
@@ -95,7 +95,7 @@ public class EndGameBoard : BasePopup
         if (!playing)
         {
             playing = true;
-            Timing.RunCoroutine(CloseCloud3());
+            Timing.RunCoroutine(CloseCloud3(), Segment.SlowUpdate);
         }
         UISoundManager.Instance.PlaySFXUIClick();
     }
