@@ -34,7 +34,8 @@ namespace UnityEngine
 
 	public class LineRenderer : Renderer
 	{
-		public readonly List<Vector3> positions = new List<Vector3>();
+		// Two points to start with, as a new LineRenderer has in Unity.
+		public readonly List<Vector3> positions = new List<Vector3> { Vector3.zero, Vector3.zero };
 
 		public void SetVertexCount(int count)
 		{
