@@ -108,7 +108,7 @@ public class CombatTests : HostFixture
 	}
 
 	// A main tower the player owns (a test's own call) is built on the main tower point.
-	static T Main<T>(int id) where T : MainTower
+	static T OwnedMainTower<T>(int id) where T : MainTower
 	{
 		Mission();
 		User.pTowerData[id * 2] = true;
@@ -131,7 +131,7 @@ public class CombatTests : HostFixture
 	[Fact]
 	public void G6_RaTowerShootsAndItsPhoenixBurns()
 	{
-		Main<RaTower>(0);
+		OwnedMainTower<RaTower>(0);
 		int kills = User.EnemyKilled;
 		EnemyController e = Spawn(1);
 		Assert.True(Within(30, () => Status<BurnStatus>(e) != null));
@@ -144,7 +144,7 @@ public class CombatTests : HostFixture
 	[Fact]
 	public void G6_AlchemyTowerSlowsThenFreezes()
 	{
-		Main<AlchemyTower>(1);
+		OwnedMainTower<AlchemyTower>(1);
 		EnemyController e = Spawn(1);
 		Assert.True(Within(30, () => Hurt(e) && Status<SlowStatus>(e) != null));
 		Assert.Equal(e.originSpeed * 0.6f, e.speed, 3);
@@ -159,7 +159,7 @@ public class CombatTests : HostFixture
 	[Fact]
 	public void G6_ThunderTowerStrikesAndDischarges()
 	{
-		ThunderTower t = Main<ThunderTower>(2);
+		ThunderTower t = OwnedMainTower<ThunderTower>(2);
 		EnemyController e = Spawn(1);
 		Assert.True(Within(30, () => Hurt(e)));
 		Assert.True(t.myBullet.myComponent[0].gameObject.activeSelf);
@@ -169,7 +169,7 @@ public class CombatTests : HostFixture
 	[Fact]
 	public void G6_AutobotTowerMinesOctobotsTrapsAndSentinels()
 	{
-		AutobotTower t = Main<AutobotTower>(3);
+		AutobotTower t = OwnedMainTower<AutobotTower>(3);
 		for (int mode = 0; mode < 4; mode++)
 		{
 			Mode(mode);

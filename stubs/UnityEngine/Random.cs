@@ -9,7 +9,7 @@ namespace UnityEngine
 
 		public static void InitState(int seed)
 		{
-			// Seeds the four words the way Unity does (a Mersenne-style multiplier chain).
+			// Spreads the seed over the four state words.
 			s0 = (uint)seed;
 			s1 = s0 * 1812433253u + 1u;
 			s2 = s1 * 1812433253u + 1u;

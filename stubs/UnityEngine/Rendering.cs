@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine (Unity engine): renderers and the assets they draw (Sprite, Texture2D, Material).
+// Stand-in for UnityEngine (Unity engine): renderers, ParticleSystem and the assets they draw (Sprite, Texture2D, Material).
 using System.Collections.Generic;
 
 namespace UnityEngine
