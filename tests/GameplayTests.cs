@@ -172,6 +172,12 @@ public class GameplayTests : HostFixture
 		Assert.Equal(160, Host.Prefab<BaseTower>(Constant.PrefabPath.Tower(0, 5, 1)).cost);
 
 		Lose();
+		string nextAfterDefeat = Do("click Next", "wait 2", "show");
+		Assert.Contains("Mission: Mission 3", nextAfterDefeat);
+		Assert.DoesNotContain("EndGameBoard", nextAfterDefeat);
+		Assert.Equal(1f, Time.timeScale);
+
+		Lose();
 		Game.MapId = 13;
 		Assert.Contains("popups: EndGameBoard ComingSoonPopup", Do("click Next", "show"));
 		Do("click OK");

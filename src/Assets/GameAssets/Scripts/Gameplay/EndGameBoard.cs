@@ -109,7 +109,7 @@ public class EndGameBoard : BasePopup
         else if (!playing)
         {
             playing = true;
-            Timing.RunCoroutine(CloseCloud2());
+            Timing.RunCoroutine(CloseCloud2(), Segment.SlowUpdate);
         }
         UISoundManager.Instance.PlaySFXUIClick();
     }
