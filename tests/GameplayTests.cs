@@ -27,8 +27,11 @@ public class GameplayTests : HostFixture
 	[Fact]
 	public void G1_TheMissionLoadsWithItsMapDataPoolsAndUpgrades()
 	{
+		// A save whose archer upgrade was bought in an earlier run.
 		LoadWorldMap();
 		UserData.Instance.SetLevelOfUpgrade(0, 1);
+		Restart();
+		LoadWorldMap();
 		Do("click Mission0", "wait 3");
 		string shown = Do("show");
 		foreach (string s in new[] { "scene: Gameplay", "Mission: Mission 1", "Wave: Wave 1/3", "Health: 20", "Gold: 300", " TowerPoint7 MainTowerPoint" })
@@ -36,10 +39,12 @@ public class GameplayTests : HostFixture
 		Assert.Equal(new Vector3(-9.5f, 2.5f, 0), Game.GetLinePoint(0)[0]);
 		Assert.Equal(150, Host.Prefab<BaseTower>(Constant.PrefabPath.Tower(0, 5, 1)).cost);
 		Assert.True(Find<TowerSpawner>("TowerSpawner").transform.childCount >= 20);
-		BaseTower archer = Host.Prefab<BaseTower>(Constant.PrefabPath.Tower(0, 0, 0));
-		Assert.Equal(13.2f, archer.damage, 3);
-		Load("Gameplay");
-		Assert.Equal(13.2f, archer.damage, 3);
+		// The first archer built carries the upgrade; after Home the next mission's archer carries it once.
+		Assert.Contains("Damage: 13.2", Do("click TowerPoint1", "click Build1", "click Build1", "wait 1.5", "click TowerPoint1", "show"));
+		Do("click Pause", "click Quit", "click QuitAccept", "wait 3");
+		Assert.Equal("WorldMap", EngineHost.ActiveScene);
+		Do("click Mission0", "wait 3");
+		Assert.Contains("Damage: 13.2", Do("click TowerPoint1", "click Build1", "click Build1", "wait 1.5", "click TowerPoint1", "show"));
 	}
 
 	[Fact]

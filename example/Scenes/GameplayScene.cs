@@ -20,7 +20,6 @@ public static class GameplayScene
 		Host.Add<CameraController>(ui.GetComponent<Canvas>().worldCamera.gameObject);
 		Host.Managers();
 		Host.Parameters();
-		Host.Add<ReadUpgrade>(Host.Go("ReadUpgrade"));
 		Host.Add<TowerSpawner>(Host.Go("TowerSpawner"));
 		Host.Add<EnemySpawner>(Host.Go("EnemySpawner"));
 		Host.Add<BulletSpawner>(Host.Go("BulletSpawner"));

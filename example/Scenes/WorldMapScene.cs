@@ -15,6 +15,8 @@ public static class WorldMapScene
 		Transform ui = Host.Canvas();
 		Host.Managers();
 		Host.Parameters();
+		// The bought upgrades raise the tower prefabs once, before any mission fills its pools.
+		Host.Add<ReadUpgrade>(Host.Go("ReadUpgrade"));
 		Host.Add<MessagingSystem>(Host.Go("MessagingSystem"));
 		Host.Add<WorldMapManager>(Host.Go("WorldMapManager"));
 
