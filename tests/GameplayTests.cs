@@ -40,11 +40,12 @@ public class GameplayTests : HostFixture
 		Assert.Equal(150, Host.Prefab<BaseTower>(Constant.PrefabPath.Tower(0, 5, 1)).cost);
 		Assert.True(Find<TowerSpawner>("TowerSpawner").transform.childCount >= 20);
 		// The first archer built carries the upgrade; after Home the next mission's archer carries it once.
-		Assert.Contains("Damage: 13.2", Do("click TowerPoint1", "click Build1", "click Build1", "wait 1.5", "click TowerPoint1", "show"));
+		string[] buildArcher = { "click TowerPoint1", "click Build1", "click Build1", "wait 1.5", "click TowerPoint1", "show" };
+		Assert.Contains("Damage: 13.2", Do(buildArcher));
 		Do("click Pause", "click Quit", "click QuitAccept", "wait 3");
 		Assert.Equal("WorldMap", EngineHost.ActiveScene);
 		Do("click Mission0", "wait 3");
-		Assert.Contains("Damage: 13.2", Do("click TowerPoint1", "click Build1", "click Build1", "wait 1.5", "click TowerPoint1", "show"));
+		Assert.Contains("Damage: 13.2", Do(buildArcher));
 	}
 
 	[Fact]
