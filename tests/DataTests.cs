@@ -22,8 +22,7 @@ namespace Game.Tests
 		public void StarCountsAddStarsOfPassedMissionsAndCountThreeStarOnes()
 		{
 			UserData user = new UserData();
-			Assert.Equal(MissionState.UNLOCKED, user.UserDataMission.Data[0]);
-			user.UserDataMission.Data.AddRange(new[] { MissionState.ThreeStar, MissionState.TwoStar, MissionState.ThreeStar, MissionState.Lock });
+			user.UserDataMission.Data.AddRange(new[] { MissionState.Zero, MissionState.ThreeStar, MissionState.TwoStar, MissionState.ThreeStar, MissionState.Lock });
 			Assert.Equal(8, user.GetStarCount());
 			Assert.Equal(2, user.GetThreeStarCount());
 			user.SetMissionState(0, MissionState.OneStar);

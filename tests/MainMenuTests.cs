@@ -13,6 +13,8 @@ public class MainMenuTests : HostFixture
 		Assert.Contains("user_data", File.ReadAllText(Path.Combine(Data, "prefs.json")));
 		Assert.Equal(36363636, UserData.Instance.Gem);
 		Assert.True(UserData.Instance.pTowerData[0]);
+		Assert.Equal(20, UserData.Instance.UserDataMission.Data.Count);
+		Assert.Equal(MissionState.UNLOCKED, UserData.Instance.UserDataMission.Data[0]);
 		Assert.Equal("open", ChangeSceneEffect.Instance.myAnim.CurrentState);
 		Do("click Start", "wait 0.5");
 		Assert.Equal("MainMenu", EngineHost.ActiveScene);

@@ -30,6 +30,8 @@ public class ServicesTests : HostFixture
 		Assert.Contains("Social.ReportProgress ACHIEVEMENT_METEOR_1_ID 100", output);
 		Assert.DoesNotContain("BLIZZARD", output);
 		Assert.Contains("Social.ReportProgress ACHIEVEMENT_UPGRADE_BOMB_ID 100", output);
+		User.EnemyKilled = 5000;
+		Assert.Contains("Social.ReportProgress ACHIEVEMENT_ENEMY_4_ID 100", Capture(() => ApplicationEvent.GameServices.CountEnemy.Invoke()));
 	}
 
 	[Fact]
@@ -52,6 +54,8 @@ public class ServicesTests : HostFixture
 		Assert.True(User.pTowerData[6]);
 		Assert.True(User.IsX2Gem);
 		Assert.Contains("\"isX2Gem\":true", PlayerPrefs.GetString("user_data"));
+		Do("click Back", "click Mission0", "wait 3");
+		Assert.Equal(meteors + 110, User.UserItemData.quantityOfItem[0]);
 		Assert.Contains("Unrecognized product", Capture(() => Buy("unknown")));
 	}
 

@@ -4,7 +4,7 @@ using UnityEngine;
 
 public class UserDataMission
 {
-	public List<MissionState> Data = new List<MissionState> { MissionState.Zero };
+	public List<MissionState> Data = new List<MissionState>();
 }
 
 public class UserItemData

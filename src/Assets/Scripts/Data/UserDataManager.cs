@@ -10,6 +10,7 @@ public class UserDataManager : SingletonMonoBehaviour<UserDataManager>
 		if (SingletonMonoBehaviour<UserDataManager>.Instance.gameObject.GetInstanceID() != gameObject.GetInstanceID())
 		{
 			Destroy(gameObject);
+			return;
 		}
 		
 		ReadMissionData();
@@ -61,6 +62,7 @@ public class UserDataManager : SingletonMonoBehaviour<UserDataManager>
 		var mapNum = 20;
 		writerMission.WriteLine(mapNum);
 		writerMission.Write(0);
+		Singleton<UserData>.Instance.UserDataMission.Data.Add(MissionState.Zero);
 		for (int i = 1; i < mapNum; i++)
 		{
 			writerMission.Write("@" + (-1));
@@ -82,7 +84,7 @@ public class UserDataManager : SingletonMonoBehaviour<UserDataManager>
 				writerItem.WriteLine(itemNums);
 				for(int i = 0; i < itemNums; i++)
 				{
-					writerItem.Write(2 + "@");
+					writerItem.Write(5 + "@");
 					Singleton<UserData>.Instance.UserItemData.quantityOfItem[i] = 5;
 				}
 				writerItem.Close();
