@@ -89,7 +89,7 @@ public class GameServicesManager : MonoBehaviour
 	{
 		if (countThreeStar >= threeStarRequired[threeStarRequired.Length - 1]) return;
 		var newCountThreeSatr = Singleton<UserData>.Instance.GetThreeStarCount();
-		if (countThreeStar < newCountThreeSatr)
+		if (countThreeStar < newCountThreeSatr && GetAchievementThreeStarId(newCountThreeSatr) != null)
 		{
 			countThreeStar = newCountThreeSatr;
 			Social.ReportProgress(GetAchievementThreeStarId(countThreeStar), 100.0f, (bool success) =>
@@ -115,7 +115,7 @@ public class GameServicesManager : MonoBehaviour
 	{
 		if (countStar >= countStarRequired[countStarRequired.Length - 1]) return;
 		var newCountStar = Singleton<UserData>.Instance.GetStarCount();
-		if (countStar < newCountStar)
+		if (countStar < newCountStar && GetAchievementCountStarId(newCountStar) != null)
 		{
 			countStar = newCountStar;
 			Social.ReportProgress(GetAchievementCountStarId(countStar), 100.0f, (bool success) =>
@@ -140,7 +140,7 @@ public class GameServicesManager : MonoBehaviour
 	{
 		if (meteorUsed >= meteorUsedRequired[meteorUsedRequired.Length - 1]) return;
 		var newMeteorUsed = Singleton<UserData>.Instance.MeteorUsed;
-		if (meteorUsed < newMeteorUsed)
+		if (meteorUsed < newMeteorUsed && GetAchievementMeteorId(newMeteorUsed) != null)
 		{
 			meteorUsed = newMeteorUsed;
 			Social.ReportProgress(GetAchievementMeteorId(meteorUsed), 100.0f, (bool success) =>
@@ -165,7 +165,7 @@ public class GameServicesManager : MonoBehaviour
 	{
 		if (blizzardUsed >= blizzardUsedRequired[blizzardUsedRequired.Length - 1]) return;
 		var newBlizzardUsed = Singleton<UserData>.Instance.BlizzardUsed;
-		if (blizzardUsed < newBlizzardUsed)
+		if (blizzardUsed < newBlizzardUsed && GetAchievementBlizzardId(newBlizzardUsed) != null)
 		{
 			blizzardUsed = newBlizzardUsed;
 			Social.ReportProgress(GetAchievementBlizzardId(blizzardUsed), 100.0f, (bool success) =>
@@ -190,7 +190,7 @@ public class GameServicesManager : MonoBehaviour
 	{
 		if (videoCount >= videoWatchedRequired[videoWatchedRequired.Length - 1]) return;
 		var newVideoCount = Singleton<UserData>.Instance.VideoCount;
-		if (videoCount < newVideoCount)
+		if (videoCount < newVideoCount && GetAchievementVideoId(newVideoCount) != null)
 		{
 			videoCount = newVideoCount;
 			Social.ReportProgress(GetAchievementVideoId(videoCount), 100.0f, (bool success) =>
@@ -214,12 +214,13 @@ public class GameServicesManager : MonoBehaviour
 		var newEnemyKilled  = Singleton<UserData>.Instance.EnemyKilled;
 		if (countEnemy < newEnemyKilled)
 		{
+			var lastCountEnemy = countEnemy;
 			countEnemy = newEnemyKilled;
 			Social.ReportScore(countEnemy, "LEADERBOARD_ENEMIES_KILLED_ID", (bool success) =>
 			{
 			});
 
-			if (countEnemy < countEnemyRequired[countEnemyRequired.Length - 1])
+			if (lastCountEnemy < countEnemyRequired[countEnemyRequired.Length - 1] && GetAchievementCountEnemyId(countEnemy) != null)
 			{
 				Social.ReportProgress(GetAchievementCountEnemyId(countEnemy), 100.0f, (bool success) =>
 				{
