@@ -126,6 +126,15 @@ public class GameplayTests : HostFixture
 		Assert.Contains("Wave: Wave 3/3", Do("wait 16", "show"));
 	}
 
+	// Started early, a wave's auto-start no longer runs: the next wave waits for its own.
+	[Fact]
+	public void G5_AWaveStartedEarlyDropsItsAutoStart()
+	{
+		LoadMission();
+		Do("click StartWave", "wait 9.5", "click StartWave", "wait 13");
+		Assert.Contains("Wave: Wave 2/3", Do("wait 4", "show"));
+	}
+
 	[Fact]
 	public void G8_ADefendedMissionEndsInVictoryWithStarsSavedAndTheNextMissionUnlocked()
 	{

@@ -190,6 +190,7 @@ namespace Gameplay
 				isReadyToStartWave = false;
 				//Stop counting gold
 				CancelInvoke("DecreaseGoldBonus");
+				Timing.KillCoroutines("IEStartWave");
 			}
 		}
 
@@ -231,7 +232,7 @@ namespace Gameplay
 			InvokeRepeating("DecreaseGoldBonus", 1f, 1f);
 
 			//Auto run next wave
-			Timing.RunCoroutine(IEStartWave(timeWavingInSecond), Segment.Update, "IESpawnEnemy");
+			Timing.RunCoroutine(IEStartWave(timeWavingInSecond), Segment.Update, "IEStartWave");
 
 			isReadyToStartWave = true;
 		}
@@ -277,6 +278,7 @@ namespace Gameplay
 		{
 			//Remove enemy
 			Timing.KillCoroutines("IESpawnEnemy");
+			Timing.KillCoroutines("IEStartWave");
 
 			isReadyToStartWave = true;
 			isLastEnemyActived = false;
