@@ -164,6 +164,14 @@ public class CombatTests : HostFixture
 		Assert.True(Within(30, () => Hurt(e)));
 		Assert.True(t.myBullet.myComponent[0].gameObject.activeSelf);
 		Assert.True(Within(3, () => !t.myBullet.myComponent[0].gameObject.activeSelf));
+		// The next map's main tower point is mirrored: the pooled tower's lightnings start from it there.
+		Game.CurrentHealth = 1;
+		GameplayManager.Instance.OnEnemyCompletedMission();
+		Do("click Next", "wait 2");
+		t = Assert.IsType<ThunderTower>(Build("MainTowerPoint", "Build3"));
+		Spawn(1);
+		Assert.True(Within(30, () => t.myBullet.myComponent[0].gameObject.activeSelf));
+		Assert.InRange(Vector3.Distance(t.myBullet.myComponent[0].transform.position, t.transform.position), 0f, 2f);
 	}
 
 	[Fact]

@@ -19,7 +19,8 @@ namespace Unit.Bullet{
         }
 
         public void Init () {
-            transform.position = origin;
+            transform.localPosition = origin;
+            CancelInvoke("Hide");
             Invoke("Hide", myParent.timeLive);
         }
 
@@ -41,7 +42,7 @@ public class ElipseBullet : BaseBullet
         for(int i=0; i<myComponent.Length; i++) {
 
             myComponent[i].dir = myComponent[i].transform.position - transform.position;
-            myComponent[i].origin = myComponent[i].transform.position;
+            myComponent[i].origin = myComponent[i].transform.localPosition;
         }
     }
 
