@@ -11,6 +11,7 @@ public static class TestScene
 		TestConfig config = Host.Add<TestConfig>(Host.Go("TestConfig"));
 		config.numberOfMission = 20;
 		config.missionPass = 3;
+		config.isCheatGem = true;
 		config.gem = 1000;
 		Host.Add<TestMessageSender>(Host.Go("TestMessageSender"));
 		Host.Add<TestMessageListener>(Host.Go("TestMessageListener"));

@@ -16,6 +16,11 @@ public class ButtonNoAdsController : BaseButton
 		gameObject.SetActive (false);
 	}
 
+	void OnDestroy()
+	{
+		ApplicationEvent.IAPProcess.NoAdsSuccess.RemoveListener (OnNoAdsSuccess);
+	}
+
     public override void OnClick()
     {
 		base.OnClick ();

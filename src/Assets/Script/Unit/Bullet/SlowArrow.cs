@@ -32,7 +32,7 @@ namespace Unit.Bullet
 					{
 						flag = false;
 						SlowStatus s = (SlowStatus)target.status[i];
-						if (mySlowStatus.slowScale > s.slowScale)
+						if (((ArcherTower)myTower).slowScale > s.slowScale)
 						{
 							s.Expire();
 							SlowStatus s2 = (SlowStatus)StatusSpawner.Instance.GetStatus(mySlowStatus.id);
@@ -41,7 +41,7 @@ namespace Unit.Bullet
 							s2.myHost = target;
 							s2.Init();
 						}
-						else if (mySlowStatus.slowScale == s.slowScale)
+						else if (((ArcherTower)myTower).slowScale == s.slowScale)
 						{
 							s.Rewind();
 						}

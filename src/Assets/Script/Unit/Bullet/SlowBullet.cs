@@ -65,7 +65,7 @@ namespace Unit.Bullet
                     {
                         flag = false;
                         SlowStatus s = (SlowStatus)target.status[i];
-                        if (mySlowStatus.slowScale > s.slowScale)
+                        if (slowScale > s.slowScale)
                         {
                             s.Expire();
                             SlowStatus s2 = (SlowStatus)StatusSpawner.Instance.GetStatus(mySlowStatus.id);
@@ -74,7 +74,7 @@ namespace Unit.Bullet
                             s2.myHost = target;
                             s2.Init();
                         }
-                        else if (mySlowStatus.slowScale == s.slowScale)
+                        else if (slowScale == s.slowScale)
                         {
                             s.Rewind();
                         }

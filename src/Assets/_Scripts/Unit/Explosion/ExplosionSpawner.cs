@@ -51,6 +51,10 @@ namespace Unit.Explosion
             if (explosion != null)
             {
                 explosion.gameObject.SetActive(false);
+                while (explosion.id >= poolExplosion.Count)
+                {
+                    poolExplosion.Add(new List<BaseExplosion>());
+                }
                 poolExplosion[explosion.id].Add(explosion);
             }
         }

@@ -25,7 +25,9 @@ public class TestConfig : MonoBehaviour
             
         }
 
-        Singleton<UserData>.Instance.gem = 1000;
+        if(isCheatGem) {
+            Singleton<UserData>.Instance.gem = gem;
+        }
 
         if(unlockAllPrimaryTower) {
             for(int i = 0; i < Singleton<UserData>.Instance.pTowerData.Length; i++) {

@@ -24,6 +24,11 @@ namespace Gameplay.GemShop
             }
         }
 
+        private void OnDestroy()
+        {
+            VideoAdsPopup.closePopup.RemoveListener(this.CheckVideoAds);
+        }
+
         public void OnClick()
         {
             this.description.text = this.info;

@@ -49,6 +49,11 @@ namespace Gameplay
             ApplicationEvent.IAPProcess.Success.AddListener(ReloadStatus);
         }
 
+        private void OnDestroy()
+        {
+            ApplicationEvent.IAPProcess.Success.RemoveListener(ReloadStatus);
+        }
+
         private void ReloadStatus()
         {
             switch (currentShop)
