@@ -20,7 +20,7 @@ public class Archer : MonoBehaviour
 
 	void FireUp()
 	{
-		Unit.Bullet.BaseBullet a = (Unit.Bullet.BaseBullet)SingletonMonoBehaviour<BulletSpawner>.Instance.GetBullet (myArrow.id);
+		Unit.Bullet.BaseBullet a = SingletonMonoBehaviour<BulletSpawner>.Instance.GetBullet (myArrow.id);
 		a.transform.position = fireUpPoint.position;
 		a.target = myTower.currentTarget;
 		a.myTower = myTower;

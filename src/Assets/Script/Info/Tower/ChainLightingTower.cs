@@ -36,7 +36,7 @@ public class ChainLightingTower : LightingTower
 		{
 			myLighting.SetVertexCount (i + 1);
 			myLighting.SetPosition (i, tempEnemy[i-1].effectPoint.position);
-			BaseExplosion temp = (BaseExplosion)SingletonMonoBehaviour<ExplosionSpawner>.Instance.GetExplosion (myExplode.id);
+			BaseExplosion temp = SingletonMonoBehaviour<ExplosionSpawner>.Instance.GetExplosion (myExplode.id);
 			temp.transform.position = tempEnemy [i - 1].effectPoint.position;
 			temp.Init (0f,1f);
 			temp.gameObject.SetActive (true);

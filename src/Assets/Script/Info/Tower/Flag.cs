@@ -10,12 +10,12 @@ public class Flag : MonoBehaviour
 		if (CameraController.Instance.cameraState == CameraController.CAMERA_STATE.TARGET) {
 			if (Input.touchCount > 0) {
 				if (Input.touches [0].phase == TouchPhase.Began) {
-					Vector3 m1 = Camera.main.ScreenToWorldPoint (Input.mousePosition);
-					m1.z = m1.y/10;
-					transform.position = m1;
+					Vector3 touchPoint = Camera.main.ScreenToWorldPoint (Input.mousePosition);
+					touchPoint.z = touchPoint.y/10;
+					transform.position = touchPoint;
 					Gameplay.ActionDescription.Instance.Hide ();
 					myAnim.Play ("flag_set");
-					myTower.Rally (m1);
+					myTower.Rally (touchPoint);
 					Invoke ("Hide", 3f);
 				}
 

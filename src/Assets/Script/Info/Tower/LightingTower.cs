@@ -37,13 +37,13 @@ public class LightingTower : Unit.Tower.BaseTower
 			myLighting.SetPosition (1, tempTarget.effectPoint.position);
 			myLighting.enabled = true;
 
-			BaseExplosion a = (BaseExplosion)SingletonMonoBehaviour<ExplosionSpawner>.Instance.GetExplosion(myExplode.id);
+			BaseExplosion a = SingletonMonoBehaviour<ExplosionSpawner>.Instance.GetExplosion(myExplode.id);
 			a.transform.position = firePoint.position;
 			a.Init (0f,1f);
 			a.gameObject.SetActive (true);
 			a.myAnimator.Play ("explosion");
 
-			BaseExplosion b = (BaseExplosion)SingletonMonoBehaviour<ExplosionSpawner>.Instance.GetExplosion(myExplode.id);
+			BaseExplosion b = SingletonMonoBehaviour<ExplosionSpawner>.Instance.GetExplosion(myExplode.id);
 			b.transform.position = tempTarget.effectPoint.position;
 			b.Init (0f,1f);
 			b.gameObject.SetActive (true);

@@ -66,8 +66,8 @@ namespace Unit.Bullet
                 wayPoint[i] = enemy[i].transform.position;
             }
 
-            wayPoint[wayPoint.Length - 1] = ((RaTower)(object)myTower).watchPoint.position;
-            wayPoint[wayPoint.Length - 2] = ((RaTower)(object)myTower).firePoint.position;
+            wayPoint[wayPoint.Length - 1] = ((RaTower)myTower).watchPoint.position;
+            wayPoint[wayPoint.Length - 2] = ((RaTower)myTower).firePoint.position;
 
             transform.DOPath(wayPoint, speed, PathType.CatmullRom, PathMode.Full3D, 10, Color.white)
                      .SetSpeedBased()
@@ -99,7 +99,7 @@ namespace Unit.Bullet
 
         void OnTriggerEnter2D(Collider2D other)
         {
-            var flag = true;
+            var needsNewBurn = true;
             if (usingSkill == true)
             {
                 if (other.tag == "enemy")
@@ -110,16 +110,16 @@ namespace Unit.Bullet
                         if (myBurnStatus.id == e.status[i].id)
                         {
                             e.status[i].Rewind();
-                            flag = false;
+                            needsNewBurn = false;
                             break;
                         }
                     }
-                    if (flag == true)
+                    if (needsNewBurn == true)
                     {
                         BurnStatus burn = (BurnStatus)StatusSpawner.Instance.GetStatus(myBurnStatus.id);
                         burn.myHost = e;
-                        burn.damPerSec = ((RaTower)(object)myTower).dps;
-                        burn.timeOfEffect = ((RaTower)(object)myTower).timeBurn;
+                        burn.damPerSec = ((RaTower)myTower).dps;
+                        burn.timeOfEffect = ((RaTower)myTower).timeBurn;
                         burn.Init();
                     }
                 }

@@ -101,9 +101,9 @@ namespace Unit.Bullet
 		private void Explode() 
 		{
 			BaseExplosion e = ExplosionSpawner.Instance.GetExplosion(myExplode.id);
-			(e).gameObject.SetActive(true);
-			(e).transform.position = transform.position;
-            (e).Init(damage, 1f);
+			e.gameObject.SetActive(true);
+			e.transform.position = transform.position;
+            e.Init(damage, 1f);
 			BulletSpawner.Instance.PushBullet(this);
 		}
         #endregion

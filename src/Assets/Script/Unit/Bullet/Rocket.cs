@@ -69,9 +69,9 @@ namespace Unit.Bullet
         void OnFinishMoving()
         {
             BaseExplosion e = ExplosionSpawner.Instance.GetExplosion(myExplode.id);
-            (e).Init(myTower.damage, radius);
-            (e).gameObject.SetActive(true);
-            (e).transform.position = transform.position;
+            e.Init(myTower.damage, radius);
+            e.gameObject.SetActive(true);
+            e.transform.position = transform.position;
             e.myAnimator.Play("explosion");
             Invoke("Hide", 0.1f);
         }

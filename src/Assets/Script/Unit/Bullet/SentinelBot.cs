@@ -126,7 +126,6 @@ namespace Unit.Bullet
 			mySight.radius = detectRange;
             myAnim.Play("fly");
             gameObject.layer = 0;
-            float distance = Vector3.Distance(posToRallyPoint, transform.position);
 			transform.DOJump(posToRallyPoint, 4f, 1, 0.7f);
 		}
 
@@ -187,9 +186,9 @@ namespace Unit.Bullet
 		private void Explode() 
 		{
 			BaseExplosion e = ExplosionSpawner.Instance.GetExplosion(myExplode.id);
-			(e).gameObject.SetActive(true);
-			(e).transform.position = transform.position;
-            (e).Init(damage, 1f);
+			e.gameObject.SetActive(true);
+			e.transform.position = transform.position;
+            e.Init(damage, 1f);
 			myBoss.myBot.Remove(this);
 			BulletSpawner.Instance.PushBullet(this);
 		}

@@ -25,12 +25,12 @@ namespace Unit.Bullet
 				target.TakeDamage(myTower.damage);
 				CancelInvoke();
 				collide = true;
-				bool flag = true;
+				bool needsNewSlow = true;
 				for (int i = 0; i < target.status.Count; i++)
 				{
 					if (target.status[i].tag == "slow")
 					{
-						flag = false;
+						needsNewSlow = false;
 						SlowStatus s = (SlowStatus)target.status[i];
 						if (((ArcherTower)myTower).slowScale > s.slowScale)
 						{
@@ -48,7 +48,7 @@ namespace Unit.Bullet
 					}
 				}
 
-				if (flag)
+				if (needsNewSlow)
 				{
 					SlowStatus s = (SlowStatus)StatusSpawner.Instance.GetStatus(mySlowStatus.id);
 					s.timeOfEffect = ((ArcherTower)myTower).slowTime;

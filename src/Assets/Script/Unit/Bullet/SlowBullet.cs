@@ -58,12 +58,12 @@ namespace Unit.Bullet
                 CancelInvoke();
                 collide = true;
                 gameObject.layer = 0;
-                bool flag = true;
+                bool needsNewSlow = true;
                 for (int i = 0; i < target.status.Count; i++)
                 {
                     if (target.status[i].tag == "slow")
                     {
-                        flag = false;
+                        needsNewSlow = false;
                         SlowStatus s = (SlowStatus)target.status[i];
                         if (slowScale > s.slowScale)
                         {
@@ -81,7 +81,7 @@ namespace Unit.Bullet
                     }
                 }
 
-                if (flag)
+                if (needsNewSlow)
                 {
                     SlowStatus s = (SlowStatus)StatusSpawner.Instance.GetStatus(mySlowStatus.id);
                     s.timeOfEffect = timeSlow;

@@ -52,7 +52,7 @@ namespace Unit.Bullet
         {
             for (int i = 0; i < enemy.Count; i++)
             {
-                enemy[i].TakeDamage((damage) / 4f);
+                enemy[i].TakeDamage(damage / 4f);
             }
            
         }

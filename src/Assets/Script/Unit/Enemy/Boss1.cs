@@ -28,10 +28,10 @@ namespace Unit.Enemy
 
         private void Buff()
         {
-            var bosses = FindObjectsOfType<EnemyController>();
-            for (int i = 0; i < bosses.Length; i++)
+            var enemies = FindObjectsOfType<EnemyController>();
+            for (int i = 0; i < enemies.Length; i++)
             {
-                bosses[i].TakeDamage(-(int)(bosses[i].totalHealthPoint * healAmount));
+                enemies[i].TakeDamage(-(int)(enemies[i].totalHealthPoint * healAmount));
             }
             buffEffect.Play("buff");
         }

@@ -211,11 +211,11 @@ namespace Unit.Enemy
                     }
                }
           }
-          public void TakeDamage(float healthPoint)
+          public void TakeDamage(float damage)
           {
                if (currentHealthPoint > 0)
                {
-                    currentHealthPoint -= healthPoint;
+                    currentHealthPoint -= damage;
                     currentHealthPoint = Mathf.Clamp(currentHealthPoint, 0f, totalHealthPoint);
                     healthBar.fillAmount = currentHealthPoint / totalHealthPoint;
                     if (currentHealthPoint == 0)

@@ -15,12 +15,12 @@ public class OilExplosion : BaseExplosion
                EnemyController enemy = other.GetComponent<EnemyController>();
                if (enemy.MY_TYPE == EnemyController.ENEMY_TYPE.FLY)
                     return;
-               bool isHasSlow = true;
+               bool needsNewSlow = true;
                for (int i = 0; i < enemy.status.Count; i++)
                {
                     if (enemy.status[i].tag == "slow")
                     {
-                         isHasSlow = false;
+                         needsNewSlow = false;
                          SlowStatus temp = (SlowStatus)enemy.status[i];
                          if (slowStatus.slowScale > temp.slowScale)
                          {
@@ -37,7 +37,7 @@ public class OilExplosion : BaseExplosion
                          }
                     }
                }
-               if (isHasSlow)
+               if (needsNewSlow)
                {
                     SlowStatus slow = (SlowStatus)SingletonMonoBehaviour<StatusSpawner>.Instance.GetStatus(slowStatus.id);
                     slow.timeOfEffect = timeSlow;

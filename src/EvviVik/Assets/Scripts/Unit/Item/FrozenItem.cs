@@ -34,12 +34,12 @@ public class FrozenItem : BaseItem
           if (other.tag == "enemy")
           {
                EnemyController enemy = other.GetComponent<EnemyController>();
-               bool isHasSlow = true;
+               bool needsNewSlow = true;
                for (int i = 0; i < enemy.status.Count; i++)
                {
                     if (enemy.status[i].tag == "slow")
                     {
-                         isHasSlow = false;
+                         needsNewSlow = false;
                          SlowStatus temp = (SlowStatus)enemy.status[i];
                          if (myStatus.slowScale > temp.slowScale)
                          {
@@ -57,7 +57,7 @@ public class FrozenItem : BaseItem
                          }
                     }
                }
-               if (isHasSlow)
+               if (needsNewSlow)
                {
                     SlowStatus slow = (SlowStatus)SingletonMonoBehaviour<StatusSpawner>.Instance.GetStatus(myStatus.id);
                     slow.timeOfEffect = duration;
