@@ -178,17 +178,17 @@ public class UnitParameterManager : SingletonMonoBehaviour<UnitParameterManager>
 
 	public void ReadMainTowerData()
 	{
-		var myMap = Singleton<GameData>.Instance.MapId;
+		var mapId = Singleton<GameData>.Instance.MapId;
 		for (int i = 0; i < mainTower.Length; i++)
 		{
 			List<Dictionary<string, object>> towerdata = CSVReader.Read(mainTower[i].csvData);
-			mainTower[i].tower[0].rangeRadius = (int) towerdata[myMap]["range"]/100f;
+			mainTower[i].tower[0].rangeRadius = (int) towerdata[mapId]["range"]/100f;
 			mainTower[i].tower[0].id = (int)towerdata[0]["id"];
 			mainTower[i].tower[0].level = (int)towerdata[0]["level"];
 			mainTower[i].tower[0].branch = (int)towerdata[0]["branch"];
 			mainTower[i].tower[0].myName = (string)towerdata[0]["name"];
 			mainTower[i].tower[0].description = (string)towerdata[0]["description"];
-			mainTower[i].tower[0].cost = (int) towerdata[myMap]["price"];
+			mainTower[i].tower[0].cost = (int) towerdata[mapId]["price"];
 
 			int temp = (int)towerdata[0]["attack_air"];
 			if (temp == 0)
@@ -205,44 +205,44 @@ public class UnitParameterManager : SingletonMonoBehaviour<UnitParameterManager>
 
 			if (i == 0)
 			{
-				((RaTower)mainTower[i].tower[0]).timeBurn = (int) towerdata[myMap]["time_burn"]/1000f;
-				((RaTower)mainTower[i].tower[0]).damage = (int) towerdata[myMap]["damage"];
-				((RaTower)mainTower[i].tower[0]).dps = (int) towerdata[myMap]["dam_per_sec"];
-				((RaTower)mainTower[i].tower[0]).skillCooldown = (int) towerdata[myMap]["cooldown"];
-				((RaTower)mainTower[i].tower[0]).reloadTime = (int) towerdata[myMap]["reload"]/1000f;
+				((RaTower)mainTower[i].tower[0]).timeBurn = (int) towerdata[mapId]["time_burn"]/1000f;
+				((RaTower)mainTower[i].tower[0]).damage = (int) towerdata[mapId]["damage"];
+				((RaTower)mainTower[i].tower[0]).dps = (int) towerdata[mapId]["dam_per_sec"];
+				((RaTower)mainTower[i].tower[0]).skillCooldown = (int) towerdata[mapId]["cooldown"];
+				((RaTower)mainTower[i].tower[0]).reloadTime = (int) towerdata[mapId]["reload"]/1000f;
 			}
 			else if (i == 1)
 			{
-				((AlchemyTower)mainTower[i].tower[0]).damage = (int) towerdata[myMap]["damage"];
-				((AlchemyTower)mainTower[i].tower[0]).slowScale = (int) towerdata[myMap]["slow_percent"]/100f;
-				((AlchemyTower)mainTower[i].tower[0]).duration[0] = (int) towerdata[myMap]["slow_time"]/1000f;
-				((AlchemyTower)mainTower[i].tower[0]).duration[1] = (int) towerdata[myMap]["freeze_time"]/1000f;
-				((AlchemyTower)mainTower[i].tower[0]).maxTarget = (int) towerdata[myMap]["max_target"];
-				((AlchemyTower)mainTower[i].tower[0]).reload_time[0] = (int) towerdata[myMap]["reload_slow"]/1000f;
-				((AlchemyTower)mainTower[i].tower[0]).reload_time[1] = (int) towerdata[myMap]["reload_freeze"]/1000f;
-				((AlchemyTower)mainTower[i].tower[0]).shatterRate = (int) towerdata[myMap]["break_percent"];
+				((AlchemyTower)mainTower[i].tower[0]).damage = (int) towerdata[mapId]["damage"];
+				((AlchemyTower)mainTower[i].tower[0]).slowScale = (int) towerdata[mapId]["slow_percent"]/100f;
+				((AlchemyTower)mainTower[i].tower[0]).duration[0] = (int) towerdata[mapId]["slow_time"]/1000f;
+				((AlchemyTower)mainTower[i].tower[0]).duration[1] = (int) towerdata[mapId]["freeze_time"]/1000f;
+				((AlchemyTower)mainTower[i].tower[0]).maxTarget = (int) towerdata[mapId]["max_target"];
+				((AlchemyTower)mainTower[i].tower[0]).reload_time[0] = (int) towerdata[mapId]["reload_slow"]/1000f;
+				((AlchemyTower)mainTower[i].tower[0]).reload_time[1] = (int) towerdata[mapId]["reload_freeze"]/1000f;
+				((AlchemyTower)mainTower[i].tower[0]).shatterRate = (int) towerdata[mapId]["break_percent"];
 
 			}
 			else if (i == 2)
 			{
-				((ThunderTower)mainTower[i].tower[0]).damage = (int) towerdata[myMap]["damage"];
-				((ThunderTower)mainTower[i].tower[0]).reloadTime = (int) towerdata[myMap]["reload"]/1000f;
-				((ThunderTower)mainTower[i].tower[0]).skillDamage = (int) towerdata[myMap]["aoe_damage"];
-				((ThunderTower)mainTower[i].tower[0]).skillCooldown = (int) towerdata[myMap]["cooldown"];
+				((ThunderTower)mainTower[i].tower[0]).damage = (int) towerdata[mapId]["damage"];
+				((ThunderTower)mainTower[i].tower[0]).reloadTime = (int) towerdata[mapId]["reload"]/1000f;
+				((ThunderTower)mainTower[i].tower[0]).skillDamage = (int) towerdata[mapId]["aoe_damage"];
+				((ThunderTower)mainTower[i].tower[0]).skillCooldown = (int) towerdata[mapId]["cooldown"];
 			}
 			else if (i == 3)
 			{
-				((AutobotTower)mainTower[i].tower[0]).damages[0] = (int)towerdata[myMap]["mine_damage"];
-				((AutobotTower)mainTower[i].tower[0]).damages[1] = (int)towerdata[myMap]["octo_damage"];
-				((AutobotTower)mainTower[i].tower[0]).damages[2] = (int)towerdata[myMap]["trap_dps"];
-				((AutobotTower)mainTower[i].tower[0]).damages[3] = (int)towerdata[myMap]["sentinel_damage"];
-				((AutobotTower)mainTower[i].tower[0]).reload_time[0] = (int) towerdata[myMap]["reload_mine"]/1000f;
-				((AutobotTower)mainTower[i].tower[0]).reload_time[1] = (int) towerdata[myMap]["reload_pull"]/1000f;
-				((AutobotTower)mainTower[i].tower[0]).reload_time[2] = (int) towerdata[myMap]["reload_trap"]/1000f;
-				((AutobotTower)mainTower[i].tower[0]).reload_time[3] = (int) towerdata[myMap]["reload_sen"]/1000f;
-				((AutobotTower)mainTower[i].tower[0]).maxNumOfEnemiesPulled = (int) towerdata[myMap]["max_pull_enemy"];
-				((AutobotTower)mainTower[i].tower[0]).spikeTrapDuration = (int) towerdata[myMap]["trap_duration"];
-				((AutobotTower)mainTower[i].tower[0]).maxNumOfSentinel = (int) towerdata[myMap]["max_sentinel"];
+				((AutobotTower)mainTower[i].tower[0]).damages[0] = (int)towerdata[mapId]["mine_damage"];
+				((AutobotTower)mainTower[i].tower[0]).damages[1] = (int)towerdata[mapId]["octo_damage"];
+				((AutobotTower)mainTower[i].tower[0]).damages[2] = (int)towerdata[mapId]["trap_dps"];
+				((AutobotTower)mainTower[i].tower[0]).damages[3] = (int)towerdata[mapId]["sentinel_damage"];
+				((AutobotTower)mainTower[i].tower[0]).reload_time[0] = (int) towerdata[mapId]["reload_mine"]/1000f;
+				((AutobotTower)mainTower[i].tower[0]).reload_time[1] = (int) towerdata[mapId]["reload_pull"]/1000f;
+				((AutobotTower)mainTower[i].tower[0]).reload_time[2] = (int) towerdata[mapId]["reload_trap"]/1000f;
+				((AutobotTower)mainTower[i].tower[0]).reload_time[3] = (int) towerdata[mapId]["reload_sen"]/1000f;
+				((AutobotTower)mainTower[i].tower[0]).maxNumOfEnemiesPulled = (int) towerdata[mapId]["max_pull_enemy"];
+				((AutobotTower)mainTower[i].tower[0]).spikeTrapDuration = (int) towerdata[mapId]["trap_duration"];
+				((AutobotTower)mainTower[i].tower[0]).maxNumOfSentinel = (int) towerdata[mapId]["max_sentinel"];
 			}
 			mainTower[i].tower[0].Init();
 		}

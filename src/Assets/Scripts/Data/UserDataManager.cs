@@ -61,11 +61,11 @@ public class UserDataManager : SingletonMonoBehaviour<UserDataManager>
 		StreamWriter writerMission = File.CreateText(filePath);
 		var mapNum = 20;
 		writerMission.WriteLine(mapNum);
-		writerMission.Write(0);
+		writerMission.Write((int)MissionState.Zero);
 		Singleton<UserData>.Instance.UserDataMission.Data.Add(MissionState.Zero);
 		for (int i = 1; i < mapNum; i++)
 		{
-			writerMission.Write("@" + (-1));
+			writerMission.Write("@" + (int)MissionState.Lock);
 			Singleton<UserData>.Instance.UserDataMission.Data.Add(MissionState.Lock);
 		}
 		writerMission.Close();

@@ -43,7 +43,7 @@ public class EndGameBoard : BasePopup
 		gemText.text = GameplayManager.Instance.gemEarned.ToString();
 	}
 
-    private IEnumerator<float> CloseCloud1()
+    private IEnumerator<float> CloseCloudAndReplay()
     {
         ChangeSceneEffect.Instance.CloseCloud();
 
@@ -54,7 +54,7 @@ public class EndGameBoard : BasePopup
         playing = false;
     }
 
-    private IEnumerator<float> CloseCloud2()
+    private IEnumerator<float> CloseCloudAndNextMission()
     {
         ChangeSceneEffect.Instance.CloseCloud();
 
@@ -65,7 +65,7 @@ public class EndGameBoard : BasePopup
         playing = false;
     }
 
-    private IEnumerator<float> CloseCloud3()
+    private IEnumerator<float> CloseCloudAndGoHome()
     {
         ChangeSceneEffect.Instance.CloseCloud();
 
@@ -85,7 +85,7 @@ public class EndGameBoard : BasePopup
         if (!playing)
         {
             playing = true;
-            Timing.RunCoroutine(CloseCloud1(), Segment.SlowUpdate);
+            Timing.RunCoroutine(CloseCloudAndReplay(), Segment.SlowUpdate);
         }
         UISoundManager.Instance.PlaySFXUIClick();
     }
@@ -95,7 +95,7 @@ public class EndGameBoard : BasePopup
         if (!playing)
         {
             playing = true;
-            Timing.RunCoroutine(CloseCloud3(), Segment.SlowUpdate);
+            Timing.RunCoroutine(CloseCloudAndGoHome(), Segment.SlowUpdate);
         }
         UISoundManager.Instance.PlaySFXUIClick();
     }
@@ -109,7 +109,7 @@ public class EndGameBoard : BasePopup
         else if (!playing)
         {
             playing = true;
-            Timing.RunCoroutine(CloseCloud2(), Segment.SlowUpdate);
+            Timing.RunCoroutine(CloseCloudAndNextMission(), Segment.SlowUpdate);
         }
         UISoundManager.Instance.PlaySFXUIClick();
     }

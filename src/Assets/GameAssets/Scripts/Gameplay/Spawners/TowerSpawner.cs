@@ -17,23 +17,23 @@ namespace Gameplay.Spawners
 
             for (int i = 0; i < maxId; i++)
             {
-                List<List<List<BaseTower>>> list1 = new List<List<List<BaseTower>>>();
+                List<List<List<BaseTower>>> levels = new List<List<List<BaseTower>>>();
 
                 for (int j = 0; j < maxLevel; j++)
                 {
-                    List<List<BaseTower>> list2 = new List<List<BaseTower>>();
+                    List<List<BaseTower>> branches = new List<List<BaseTower>>();
 
                     for (int k = 0; k < maxBranch; k++)
                     {
-                        List<BaseTower> list3 = new List<BaseTower>();
+                        List<BaseTower> towers = new List<BaseTower>();
 
-                        list2.Add(list3);
+                        branches.Add(towers);
                     }
 
-                    list1.Add(list2);
+                    levels.Add(branches);
                 }
 
-                this.poolTower.Add(list1);
+                this.poolTower.Add(levels);
             }
         }
 
@@ -80,8 +80,8 @@ namespace Gameplay.Spawners
 
         private BaseTower InstantiateTower(int id, int level, int branch)
         {
-            GameObject towerPrefab = (GameObject)Instantiate(Resources.Load(PrefabPath.Tower(id, level, branch)));
-            BaseTower baseTower = towerPrefab.GetComponent<BaseTower>();
+            GameObject towerObject = (GameObject)Instantiate(Resources.Load(PrefabPath.Tower(id, level, branch)));
+            BaseTower baseTower = towerObject.GetComponent<BaseTower>();
             baseTower.Init();
             baseTower.gameObject.SetActive(true);
 

@@ -89,8 +89,8 @@ namespace Gameplay
 			{
 				if (Input.GetMouseButton(0))
 				{
-					Vector3 screenPos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
-					temp.transform.position = new Vector3(screenPos.x, screenPos.y, 0);
+					Vector3 worldPos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
+					temp.transform.position = new Vector3(worldPos.x, worldPos.y, 0);
 				} 
 				else if (Input.GetMouseButtonUp(0))
 				{
