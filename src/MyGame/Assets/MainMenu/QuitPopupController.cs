@@ -1,14 +1,7 @@
 using UnityEngine;
 
 namespace MainMenu {
-public class ButtonAcceptController : BaseButton
+public class QuitPopupController : BasePopup
 {
-
-    public override void OnClick()
-    {
-        base.OnClick();
-        SingletonMonoBehaviour<UISoundManager>.Instance.PlaySFXUIConfirm();
-        Application.Quit();
-    }
 }
 }

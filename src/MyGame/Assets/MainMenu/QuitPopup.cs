@@ -1,7 +1,0 @@
-using UnityEngine;
-
-namespace MainMenu {
-public class QuitPopupController : BasePopup
-{
-}
-}
