@@ -317,7 +317,7 @@ public class CombatTests : HostFixture
 	public void GroundTowersLetFlyingEnemiesPass()
 	{
 		Mission();
-		BaseTower bomb = Build("TowerPoint2", "Build4");
+		Build("TowerPoint2", "Build4");
 		EnemyController bat = Spawn(3);
 		Do("wait 12");
 		Assert.False(Hurt(bat));

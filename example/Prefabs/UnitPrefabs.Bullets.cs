@@ -12,10 +12,10 @@ public static partial class UnitPrefabs
 	{
 		BaseExplosion blast = Host.Prefab<BaseExplosion>(PrefabPath.Explosion(0));
 		SlowStatus slow = Host.Prefab<SlowStatus>(PrefabPath.Status(0));
-		Bullet<Arrow>(0, (go, b) => Arrowy(go, b));
+		Bullet<Arrow>(0, (go, b) => ArrowParts(go, b));
 		Bullet<SlowArrow>(1, (go, b) =>
 		{
-			Arrowy(go, b);
+			ArrowParts(go, b);
 			b.mySlowStatus = slow;
 		});
 		Bullet<SlowBullet>(2, (go, b) =>
@@ -104,7 +104,7 @@ public static partial class UnitPrefabs
 		});
 	}
 
-	static void Arrowy(GameObject go, Arrow b)
+	static void ArrowParts(GameObject go, Arrow b)
 	{
 		b.ant = 0.5f;
 		b.mySprite = Host.Add<SpriteRenderer>(go);

@@ -420,10 +420,10 @@ namespace UnityEngine
 			HashSet<long> still = new HashSet<long>(now.Select(p => Key(p.Key, p.Value)));
 			foreach (KeyValuePair<Collider2D, Collider2D> p in old)
 				if (!still.Contains(Key(p.Key, p.Value)))
-					Touch(p, "OnTriggerExit2D");
+					DeliverToBoth(p, "OnTriggerExit2D");
 			foreach (KeyValuePair<Collider2D, Collider2D> p in now)
 				if (!was.Contains(Key(p.Key, p.Value)))
-					Touch(p, "OnTriggerEnter2D");
+					DeliverToBoth(p, "OnTriggerEnter2D");
 		}
 
 		static void ExitContacts(Collider2D col)
@@ -432,11 +432,11 @@ namespace UnityEngine
 				if ((object)p.Key == col || (object)p.Value == col)
 				{
 					contacts.Remove(p);
-					Touch(p, "OnTriggerExit2D");
+					DeliverToBoth(p, "OnTriggerExit2D");
 				}
 		}
 
-		static void Touch(KeyValuePair<Collider2D, Collider2D> p, string message)
+		static void DeliverToBoth(KeyValuePair<Collider2D, Collider2D> p, string message)
 		{
 			Deliver(p.Key.go, message, p.Value);
 			Deliver(p.Value.go, message, p.Key);
