@@ -12,7 +12,7 @@ using Unit.Tower;
 using UnityEngine;
 using Xunit;
 
-// G6 (combat) and G7 (items) in a mission, and the rules they rest on.
+// Combat and items in a mission, and the rules they rest on.
 public class CombatTests : HostFixture
 {
 	static GameData Game { get { return GameData.Instance; } }
@@ -75,7 +75,7 @@ public class CombatTests : HostFixture
 	[InlineData(typeof(SlowTower), "Build4")]
 	[InlineData(typeof(SlowTower), "Build4", "Upgrade", "Upgrade", "Upgrade1")]
 	[InlineData(typeof(SlowTower), "Build4", "Upgrade", "Upgrade", "Upgrade2")]
-	public void G6_EachTowerKindHurtsAndKills(Type kind, params string[] buttons)
+	public void EachTowerKindHurtsAndKills(Type kind, params string[] buttons)
 	{
 		Mission();
 		BaseTower t = Build("TowerPoint2", buttons);
@@ -89,7 +89,7 @@ public class CombatTests : HostFixture
 
 	// Liquid: slow bullets hurt and slow a few enemies once each (a hit one leaves its sight); oil slows a group.
 	[Fact]
-	public void G6_LiquidTowerSlowsWithBulletsAndOil()
+	public void LiquidTowerSlowsWithBulletsAndOil()
 	{
 		Mission();
 		Assert.IsType<LiquidTower>(Build("TowerPoint2", "Build2", "Upgrade", "Upgrade", "Upgrade1"));
@@ -121,7 +121,7 @@ public class CombatTests : HostFixture
 	}
 
 	[Fact]
-	public void G6_MainTowerNotOwnedStaysLocked()
+	public void MainTowerNotOwnedStaysLocked()
 	{
 		Mission();
 		Assert.Contains("ShopPopup", Do("click MainTowerPoint", "click Build1", "show"));
@@ -129,7 +129,7 @@ public class CombatTests : HostFixture
 	}
 
 	[Fact]
-	public void G6_RaTowerShootsAndItsPhoenixBurns()
+	public void RaTowerShootsAndItsPhoenixBurns()
 	{
 		OwnedMainTower<RaTower>(0);
 		int kills = User.EnemyKilled;
@@ -142,7 +142,7 @@ public class CombatTests : HostFixture
 
 	// A hit enemy leaves the Alchemy tower's sight (as with the liquid tower): the next one meets the frozen bullets.
 	[Fact]
-	public void G6_AlchemyTowerSlowsThenFreezes()
+	public void AlchemyTowerSlowsThenFreezes()
 	{
 		OwnedMainTower<AlchemyTower>(1);
 		EnemyController e = Spawn(1);
@@ -157,7 +157,7 @@ public class CombatTests : HostFixture
 	}
 
 	[Fact]
-	public void G6_ThunderTowerStrikesAndDischarges()
+	public void ThunderTowerStrikesAndDischarges()
 	{
 		ThunderTower t = OwnedMainTower<ThunderTower>(2);
 		EnemyController e = Spawn(1);
@@ -175,7 +175,7 @@ public class CombatTests : HostFixture
 	}
 
 	[Fact]
-	public void G6_AutobotTowerMinesOctobotsTrapsAndSentinels()
+	public void AutobotTowerMinesOctobotsTrapsAndSentinels()
 	{
 		AutobotTower t = OwnedMainTower<AutobotTower>(3);
 		for (int mode = 0; mode < 4; mode++)
@@ -193,7 +193,7 @@ public class CombatTests : HostFixture
 	}
 
 	[Fact]
-	public void G6_Boss1HealsTheEnemies()
+	public void Boss1HealsTheEnemies()
 	{
 		Mission();
 		EnemyController boss = Spawn(8), e = Spawn(2);
@@ -206,7 +206,7 @@ public class CombatTests : HostFixture
 	}
 
 	[Fact]
-	public void G6_Boss2WebsATowerForAWhile()
+	public void Boss2WebsATowerForAWhile()
 	{
 		Mission();
 		BaseTower t = Build("TowerPoint2", "Build1");
@@ -227,7 +227,7 @@ public class CombatTests : HostFixture
 	}
 
 	[Fact]
-	public void G7_MeteorsFallWhereTapped()
+	public void MeteorsFallWhereTapped()
 	{
 		Mission();
 		EnemyController e = Spawn(1);
@@ -241,7 +241,7 @@ public class CombatTests : HostFixture
 	}
 
 	[Fact]
-	public void G7_FrozenItemFreezesTheEnemiesThere()
+	public void FrozenItemFreezesTheEnemiesThere()
 	{
 		Mission();
 		EnemyController e = Spawn(1), far = Spawn(1, 1);
@@ -257,7 +257,7 @@ public class CombatTests : HostFixture
 	}
 
 	[Fact]
-	public void G7_WithNoneLeftTheShopOpens()
+	public void WithNoneLeftTheShopOpens()
 	{
 		Mission();
 		User.UserItemData.quantityOfItem[0] = 0;

@@ -7,7 +7,7 @@ public class DevTests : HostFixture
 	static UserData User { get { return UserData.Instance; } }
 
 	[Fact]
-	public void D1_TestConfigSetsMissionsAndGemsAndKeysReadWriteAndDelete()
+	public void TestConfigSetsMissionsAndGemsAndKeysReadWriteAndDelete()
 	{
 		Load("Test");
 		Assert.Equal(MissionState.ThreeStar, User.UserDataMission.Data[2]);
@@ -24,14 +24,14 @@ public class DevTests : HostFixture
 	}
 
 	[Fact]
-	public void D2_SpaceSendsTheCustomMessageToItsListener()
+	public void SpaceSendsTheCustomMessageToItsListener()
 	{
 		Load("Test");
 		Assert.Contains("Got the message! 5, 13.355", Do("key Space"));
 	}
 
 	[Fact]
-	public void D3_TestTouchPrintsWhenTapped()
+	public void TestTouchPrintsWhenTapped()
 	{
 		Load("Test");
 		Assert.DoesNotContain("9999999999999999999", Do("tap -3 -2"));
@@ -39,7 +39,7 @@ public class DevTests : HostFixture
 	}
 
 	[Fact]
-	public void D4_LogoLightsLineRenderCyclesDirectorsRestart()
+	public void LogoLightsLineRenderCyclesDirectorsRestart()
 	{
 		Load("Test");
 		Animator logo = Find<Animator>("Logo");

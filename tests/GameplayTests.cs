@@ -25,7 +25,7 @@ public class GameplayTests : HostFixture
 	}
 
 	[Fact]
-	public void G1_TheMissionLoadsWithItsMapDataPoolsAndUpgrades()
+	public void TheMissionLoadsWithItsMapDataPoolsAndUpgrades()
 	{
 		// A save whose archer upgrade was bought in an earlier run.
 		LoadWorldMap();
@@ -49,7 +49,7 @@ public class GameplayTests : HostFixture
 	}
 
 	[Fact]
-	public void G2_ATowerPointBuildsTheSelectedTowerForItsPrice()
+	public void ATowerPointBuildsTheSelectedTowerForItsPrice()
 	{
 		LoadMission();
 		Assert.Contains("Build1Cost: 70", Do("click TowerPoint1", "show"));
@@ -67,7 +67,7 @@ public class GameplayTests : HostFixture
 	}
 
 	[Fact]
-	public void G3_ABuiltTowerUpgradesAndSells()
+	public void ABuiltTowerUpgradesAndSells()
 	{
 		LoadMission();
 		Do("click TowerPoint1", "click Build1", "click Build1", "wait 1.5");
@@ -89,7 +89,7 @@ public class GameplayTests : HostFixture
 	}
 
 	[Fact]
-	public void G4_TheMainTowerPointBuildsTheOwnedMainTowerAndSwitchesItsModes()
+	public void TheMainTowerPointBuildsTheOwnedMainTowerAndSwitchesItsModes()
 	{
 		LoadMission();
 		UserData.Instance.pTowerData[0] = true;
@@ -108,7 +108,7 @@ public class GameplayTests : HostFixture
 	}
 
 	[Fact]
-	public void G5_WavesSpawnWalkTheLinesGiveTheEarlyBonusAndCostHealth()
+	public void WavesSpawnWalkTheLinesGiveTheEarlyBonusAndCostHealth()
 	{
 		LoadMission();
 		string shown = Do("click StartWave", "wait 3.2", "show");
@@ -128,7 +128,7 @@ public class GameplayTests : HostFixture
 
 	// Started early, a wave's auto-start no longer runs: the next wave waits for its own.
 	[Fact]
-	public void G5_AWaveStartedEarlyDropsItsAutoStart()
+	public void AWaveStartedEarlyDropsItsAutoStart()
 	{
 		LoadMission();
 		Do("click StartWave", "wait 9.5", "click StartWave", "wait 13");
@@ -136,7 +136,7 @@ public class GameplayTests : HostFixture
 	}
 
 	[Fact]
-	public void G8_ADefendedMissionEndsInVictoryWithStarsSavedAndTheNextMissionUnlocked()
+	public void ADefendedMissionEndsInVictoryWithStarsSavedAndTheNextMissionUnlocked()
 	{
 		LoadMission();
 		string shown = Win();
@@ -149,7 +149,7 @@ public class GameplayTests : HostFixture
 	}
 
 	[Fact]
-	public void G9_HealthZeroShowsTheDefeatBoardAndStopsTheGame()
+	public void HealthZeroShowsTheDefeatBoardAndStopsTheGame()
 	{
 		LoadMission();
 		string shown = Do("click StartWave", "wait 130", "show");
@@ -171,7 +171,7 @@ public class GameplayTests : HostFixture
 	}
 
 	[Fact]
-	public void G10_TheEndBoardReplaysGoesOnGoesHomeAndOffersShopRateAndVideo()
+	public void TheEndBoardReplaysGoesOnGoesHomeAndOffersShopRateAndVideo()
 	{
 		LoadMission();
 		Win();
@@ -209,7 +209,7 @@ public class GameplayTests : HostFixture
 	}
 
 	[Fact]
-	public void G11_PauseStopsTimeAndItsRestartAndQuitPopupsWork()
+	public void PauseStopsTimeAndItsRestartAndQuitPopupsWork()
 	{
 		LoadMission();
 		Do("click TowerPoint1", "click Build1", "click Build1", "wait 1.5", "click StartWave", "wait 2");
@@ -235,7 +235,7 @@ public class GameplayTests : HostFixture
 	}
 
 	[Fact]
-	public void G12_TheShopButtonOpensTheItemShopAndTowersGoToBilling()
+	public void TheShopButtonOpensTheItemShopAndTowersGoToBilling()
 	{
 		LoadMission();
 		UserData.Instance.gem = 100;

@@ -5,7 +5,7 @@ using Xunit;
 public class MainMenuTests : HostFixture
 {
 	[Fact]
-	public void M1_FirstRunWritesDefaultsAndStartLoadsWorldMap()
+	public void FirstRunWritesDefaultsAndStartLoadsWorldMap()
 	{
 		Load("MainMenu");
 		Assert.True(File.Exists(Path.Combine(Data, "mission.txt")));
@@ -31,7 +31,7 @@ public class MainMenuTests : HostFixture
 	}
 
 	[Fact]
-	public void M2_InfoShowsCreditsBackOrEscapeHidesThem()
+	public void InfoShowsCreditsBackOrEscapeHidesThem()
 	{
 		Load("MainMenu");
 		Assert.Contains("popups: Credit", Do("click Info", "show"));
@@ -41,7 +41,7 @@ public class MainMenuTests : HostFixture
 	}
 
 	[Fact]
-	public void M3_EscapeAsksToQuitCancelHidesAcceptQuits()
+	public void EscapeAsksToQuitCancelHidesAcceptQuits()
 	{
 		Load("MainMenu");
 		Assert.Contains("popups: Quit", Do("key Escape", "show"));
@@ -55,7 +55,7 @@ public class MainMenuTests : HostFixture
 	}
 
 	[Fact]
-	public void M4_FacebookAndRateOpenTheirLinks()
+	public void FacebookAndRateOpenTheirLinks()
 	{
 		Load("MainMenu");
 		string output = Do("click Facebook", "wait 1", "click Rate");

@@ -8,7 +8,7 @@ public class ServicesTests : HostFixture
 	static UserData User { get { return UserData.Instance; } }
 
 	[Fact]
-	public void S1_GameServicesReportAchievementsAndTheKillScore()
+	public void GameServicesReportAchievementsAndTheKillScore()
 	{
 		LoadWorldMap();
 		User.SetMissionState(0, MissionState.ThreeStar);
@@ -35,7 +35,7 @@ public class ServicesTests : HostFixture
 	}
 
 	[Fact]
-	public void S2_BillingRefusesAndProcessPurchaseGrantsEachProductKind()
+	public void BillingRefusesAndProcessPurchaseGrantsEachProductKind()
 	{
 		LoadWorldMap();
 		Assert.Contains("OnPurchaseFailed: FAIL. Product: '" + IAPController.kProductIDConsumableGem2500 + "'", Do("click Gem", "click BuyGem2500"));
@@ -65,7 +65,7 @@ public class ServicesTests : HostFixture
 	}
 
 	[Fact]
-	public void S3_AdsAreAskedForAndNoVideoIsAvailable()
+	public void AdsAreAskedForAndNoVideoIsAvailable()
 	{
 		LoadWorldMap();
 		Assert.Contains("Watch(off)", Do("click Gem", "show"));
@@ -77,7 +77,7 @@ public class ServicesTests : HostFixture
 	}
 
 	[Fact]
-	public void S4_LoginToGooglePlayIsRefusedAndAsksForAchievements()
+	public void LoginToGooglePlayIsRefusedAndAsksForAchievements()
 	{
 		string output = Capture(() => Load("Test"));
 		Assert.Contains("Social.ShowAchievementsUI", output);

@@ -10,7 +10,7 @@ public class WorldMapTests : HostFixture
 	static UserData User { get { return UserData.Instance; } }
 
 	[Fact]
-	public void W1_MissionButtonsShowTheirStateAndLoadTheMission()
+	public void MissionButtonsShowTheirStateAndLoadTheMission()
 	{
 		Load("WorldMap");
 		string shown = Do("show");
@@ -35,7 +35,7 @@ public class WorldMapTests : HostFixture
 	}
 
 	[Fact]
-	public void W2_UpgradesCostGemsOnceTheirMissionIsPassed()
+	public void UpgradesCostGemsOnceTheirMissionIsPassed()
 	{
 		LoadWorldMap();
 		User.SetMissionState(0, MissionState.OneStar);
@@ -57,7 +57,7 @@ public class WorldMapTests : HostFixture
 	}
 
 	[Fact]
-	public void W3_ShopSellsItemsForGemsAndSendsTheRestToBilling()
+	public void ShopSellsItemsForGemsAndSendsTheRestToBilling()
 	{
 		LoadWorldMap();
 		User.gem = 60;
@@ -76,7 +76,7 @@ public class WorldMapTests : HostFixture
 	}
 
 	[Fact]
-	public void W4_PackageAndNoAdsGoToBilling()
+	public void PackageAndNoAdsGoToBilling()
 	{
 		Load("WorldMap");
 		Assert.Contains("package_3.99 refused", Do("click Package", "click BuyPackage4"));
@@ -89,7 +89,7 @@ public class WorldMapTests : HostFixture
 	}
 
 	[Fact]
-	public void W5_EncyclopediaOpensAndCloses()
+	public void EncyclopediaOpensAndCloses()
 	{
 		Load("WorldMap");
 		Assert.Contains("popups: EncyclopediaPopup", Do("click Encyclopedia", "show"));
@@ -97,7 +97,7 @@ public class WorldMapTests : HostFixture
 	}
 
 	[Fact]
-	public void W6_SettingsToggleCloseOnTapOutsideAndGoHome()
+	public void SettingsToggleCloseOnTapOutsideAndGoHome()
 	{
 		Load("WorldMap");
 		Assert.Contains("popups: SettingPopup", Do("click Setting", "tap 7 2", "show"));
@@ -108,7 +108,7 @@ public class WorldMapTests : HostFixture
 	}
 
 	[Fact]
-	public void W7_AchievementsAndLeaderboardOpenThePlayGamesUIs()
+	public void AchievementsAndLeaderboardOpenThePlayGamesUIs()
 	{
 		LoadWorldMap();
 		Assert.Contains("Play Games: achievements UI", Do("click Achievement"));
@@ -116,7 +116,7 @@ public class WorldMapTests : HostFixture
 	}
 
 	[Fact]
-	public void W8_AnOlderSaveShowsThankAndItsOkGivesGems()
+	public void AnOlderSaveShowsThankAndItsOkGivesGems()
 	{
 		Load("WorldMap");
 		Assert.DoesNotContain("ThankPopup", Do("show"));
@@ -131,7 +131,7 @@ public class WorldMapTests : HostFixture
 	}
 
 	[Fact]
-	public void W9_EscapeClosesThePopupElseGoesToTheMainMenu()
+	public void EscapeClosesThePopupElseGoesToTheMainMenu()
 	{
 		Load("WorldMap");
 		Do("click Upgrade", "key Escape");
